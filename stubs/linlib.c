@@ -27,13 +27,10 @@ static int check(int h, int notMode, int needOn, unsigned id)
     return id > 63 ? PARAM : OK;
 }
 
-static int setup(int h, unsigned flags, unsigned bps)
+static int bus(int h, int on)
 {
     if (bad(h)) return INVHANDLE;
-    if (ch[h].on) return RUNNING;
-    if (bps < 1000 || bps > 20000) return PARAM;
-    ch[h].bps = bps;
-    ch[h].flags = flags;
+    ch[h].on = on;
     return OK;
 }
 
@@ -65,22 +62,24 @@ int linClose(int h)
     return OK;
 }
 
-int linSetBitrate(int h, unsigned bps) { return setup(h, bad(h) ? 0 : ch[h].flags, bps); }
-int linSetupLIN(int h, unsigned flags, unsigned bps) { return setup(h, flags, bps); }
-
-int linBusOn(int h)
+int linSetBitrate(int h, unsigned bps)
 {
     if (bad(h)) return INVHANDLE;
-    ch[h].on = 1;
+    if (ch[h].on) return RUNNING;
+    if (bps < 1000 || bps > 20000) return PARAM;
+    ch[h].bps = bps;
     return OK;
 }
 
-int linBusOff(int h)
+int linSetupLIN(int h, unsigned flags, unsigned bps)
 {
-    if (bad(h)) return INVHANDLE;
-    ch[h].on = 0;
-    return OK;
+    int status = linSetBitrate(h, bps);
+    if (status == OK) ch[h].flags = flags;
+    return status;
 }
+
+int linBusOn(int h) { return bus(h, 1); }
+int linBusOff(int h) { return bus(h, 0); }
 
 unsigned long linReadTimer(int h) { return bad(h) ? 0 : ms() - ch[h].opened; }
 
